@@ -150,7 +150,7 @@ public static class SerialCommManager
             }
         }
 
-        var msg = new FirmwareMessage(MsgId.MSG_ID_VERSION_QUERY);
+        var msg = new FirmwareMessage(MsgId.MSG_ID_VERSION_REQUEST);
         numEnabled = 0;
         foreach (var device in devicePorts)
         {
@@ -246,7 +246,7 @@ public static class SerialCommManager
             var data      = new byte[1024 + 15]; // data size + header received in one Read() call
             var index     = 0;
             var bytesRead = 0;
-            var remaining = FirmwareMessage.HeaderSize;
+            var remaining = FirmwareMessage.HEADER_SIZE;
 
             // Read may return fewer bytes than asked for, so it loops until the whole header has
             // arrived.

@@ -155,7 +155,7 @@ public partial class FormMain : Form
         // Scanning the serial ports can take a while, so the wait cursor covers only the scan.
         // Message boxes are shown after it is restored.
         var list = UltraHybridTestAndConfigurationLib.SerialCommManager.GetDevicePortInfo(
-            UltraHybridTestAndConfigurationLib.Messages.Enums.MsgSource.Host);
+            UltraHybridTestAndConfigurationLib.Messages.Enums.MsgSource.MSG_SOURCE_HOST);
         SetBusy(false);
 
         // Exactly one matching device is required. With zero or several, the connection is cleared
@@ -195,7 +195,7 @@ public partial class FormMain : Form
             bool result = 
                 (UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData
                 .WriteLocationData(_connectedHost, line1, line2) == UltraHybridTestAndConfigurationLib
-                .Peripherals.OpResult.Success);
+                .Peripherals.OpResult.Ok);
             SetBusy(false);
 
             if (result)
@@ -238,7 +238,7 @@ public partial class FormMain : Form
             if (
                 UltraHybridTestAndConfigurationLib.Peripherals.Rtc.SetDateAndTime
                 (_connectedHost, offset) == UltraHybridTestAndConfigurationLib
-                .Peripherals.OpResult.Success)
+                .Peripherals.OpResult.Ok)
             {
                 result = ReadAndUpdateHostDateAndTime();
             }
@@ -274,7 +274,7 @@ public partial class FormMain : Form
             bool result = 
                 (UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData
                 .WriteMaxCashout(_connectedHost, (uint)spinnerCashoutLimit.Value) == 
-                UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Success);
+                UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Ok);
             SetBusy(false);
 
             if (result)
@@ -390,7 +390,7 @@ public partial class FormMain : Form
             (_connectedHost != null) &&
             (UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData
             .ReadLocationData(_connectedHost, out line1, out line2
-            ) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Success))
+            ) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Ok))
         {
             txtHostLocLine1.Text = line1;
             txtHostLocLine2.Text = line2;
@@ -418,7 +418,7 @@ public partial class FormMain : Form
         if (
             (_connectedHost != null) &&
             (UltraHybridTestAndConfigurationLib.Peripherals.Rtc.GetDateAndTime(_connectedHost,
-            out dateAndTime) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Success))
+            out dateAndTime) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Ok))
         {
             txtHostDateAndTime.Text = dateAndTime;
 
@@ -463,7 +463,7 @@ public partial class FormMain : Form
             (_connectedHost != null) &&
             (UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData
             .ReadMaxCashout(_connectedHost, out cashOutLimit
-            ) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Success))
+            ) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Ok))
         {
             // A value above the spinner's Maximum of 999999 would make this assignment throw.
             spinnerCashoutLimit.Value = cashOutLimit;
@@ -503,7 +503,7 @@ public partial class FormMain : Form
     {
         SetBusy(true);
         var list = UltraHybridTestAndConfigurationLib.SerialCommManager.GetDevicePortInfo(
-            UltraHybridTestAndConfigurationLib.Messages.Enums.MsgSource.Game);
+            UltraHybridTestAndConfigurationLib.Messages.Enums.MsgSource.MSG_SOURCE_GAME_INTERFACE);
         SetBusy(false);
 
         if (list.Count == 1)
@@ -546,7 +546,7 @@ public partial class FormMain : Form
             bool result =
                 (UltraHybridTestAndConfigurationLib.BoardConfig.GameCustomerData
                 .WriteGameCreditData(_connectedGame, cin, cout) == UltraHybridTestAndConfigurationLib
-                .Peripherals.OpResult.Success);
+                .Peripherals.OpResult.Ok);
             SetBusy(false);
 
             if (result)
@@ -637,8 +637,8 @@ public partial class FormMain : Form
         if (
             (_connectedGame != null) &&
             (UltraHybridTestAndConfigurationLib.BoardConfig.GameCustomerData
-            .ReadGameCreditData(_connectedGame, ref cin, ref cout
-            ) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Success))
+            .ReadGameCreditData(_connectedGame, out cin, out cout
+            ) == UltraHybridTestAndConfigurationLib.Peripherals.OpResult.Ok))
         {
             // The loop assumes the read filled at least NUM_GAMES entries in each list. A shorter
             // list would throw here. Each value must also be within the spinner's 0..1000000

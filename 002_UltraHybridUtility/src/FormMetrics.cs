@@ -1,6 +1,7 @@
 using UltraHybridTestAndConfigurationLib;
 using UltraHybridTestAndConfigurationLib.BoardConfig;
 using UltraHybridTestAndConfigurationLib.Messages;
+using Enums = UltraHybridTestAndConfigurationLib.Messages.Enums;
 using UltraHybridTestAndConfigurationLib.Metrics;
 using UltraHybridTestAndConfigurationLib.Peripherals;
 
@@ -63,13 +64,13 @@ namespace UltraHybridUtility
 
             // Only host and game boards have metric readers. Any other device type is rejected
             // before the busy cursor is shown, and the method returns early.
-            if (_devicePort.getDeviceType() == Enums.MsgSource.HostBoard)
+            if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_HOST)
             {
                 SetBusy(true);
                 OpRC = HostMetrics.GetMetricsData(_devicePort, out BucketRevision, out MetricsData);
                 SetBusy(false);
             }
-            else if (_devicePort.getDeviceType() == Enums.MsgSource.GameBoard)
+            else if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_GAME_INTERFACE)
             {
                 SetBusy(true);
                 OpRC = GameMetrics.GetMetricsData(_devicePort, out BucketRevision, out MetricsData);
@@ -81,7 +82,7 @@ namespace UltraHybridUtility
                 return;
             }
                         
-            if (OpRC == OpResult.Success)
+            if (OpRC == OpResult.Ok)
             {
                 string MetricsReport = "";
                 string ErrorMessage = "";
@@ -98,7 +99,7 @@ namespace UltraHybridUtility
                 bool ReportCreated = false;
                 // The device type is tested again here. ReportCreated keeps false only when
                 // neither branch runs, which the earlier early return rules out.
-                if (_devicePort.getDeviceType() == Enums.MsgSource.HostBoard)
+                if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_HOST)
                 {
                     ReportCreated = HostMetrics.CreateMetricsReport(BucketRevision,
                                             MetricsData,
@@ -108,7 +109,7 @@ namespace UltraHybridUtility
                                              out MetricsReport, out ErrorMessage);
 
                 }
-                else if (_devicePort.getDeviceType() == Enums.MsgSource.GameBoard)
+                else if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_GAME_INTERFACE)
                 {
                     ReportCreated = GameMetrics.CreateMetricsReport(BucketRevision,
                                             MetricsData,

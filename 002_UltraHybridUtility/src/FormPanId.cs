@@ -1,6 +1,7 @@
 using UltraHybridTestAndConfigurationLib;
 using UltraHybridTestAndConfigurationLib.BoardConfig;
 using UltraHybridTestAndConfigurationLib.Messages;
+using Enums = UltraHybridTestAndConfigurationLib.Messages.Enums;
 using UltraHybridTestAndConfigurationLib.Peripherals;
 
 namespace UltraHybridUtility
@@ -35,7 +36,7 @@ namespace UltraHybridUtility
         private void FormPanId_Load(object sender, EventArgs e)
         {
             // Any device that is not the host board is labelled Game.
-            string DeviceType = (_devicePort.getDeviceType() == Enums.MsgSource.HostBoard) ? "Host" : "Game";
+            string DeviceType = (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_HOST) ? "Host" : "Game";
             Text = $"Set {DeviceType} Wireless Network ID";
         }
 
@@ -69,7 +70,7 @@ namespace UltraHybridUtility
                     SetBusy(true);
                     // The text is sent as typed, not the parsed number, so 0042 keeps its leading
                     // zeros.
-                    bool Written = (CommonCustomerData.WritePanId(_devicePort, txtNetworkId.Text) == OpResult.Success);
+                    bool Written = (CommonCustomerData.WritePanId(_devicePort, txtNetworkId.Text) == OpResult.Ok);
                     SetBusy(false);
 
                     if (Written == false)

@@ -17,7 +17,7 @@ namespace UltraHybridTestAndConfigurationLib.BoardConfig
       OpResult result = OpResult.Ok;
       panIdString = "";
 
-      FirmwareMessage request = new FirmwareMessage(MsgId.MSG_ID_GET_PAN_ID);
+      FirmwareMessage request = new FirmwareMessage(MsgId.MSG_ID_GET_PAN_ID_REQUEST);
 
       FirmwareMessage? response = SerialCommManager.SendMessageAndGetResponse(request, devicePort.PortName, MsgId.MSG_ID_GET_PAN_ID_RESPONSE);
       if (response != null)
@@ -51,7 +51,7 @@ namespace UltraHybridTestAndConfigurationLib.BoardConfig
 
       if (uint.TryParse(panIdString, out panId) == true)
       {
-        FirmwareMessage request = new FirmwareMessage(MsgId.MSG_ID_SET_PAN_ID, panId, 0);
+        FirmwareMessage request = new FirmwareMessage(MsgId.MSG_ID_SET_PAN_ID_REQUEST, panId, 0);
 
         FirmwareMessage? response = SerialCommManager.SendMessageAndGetResponse(request, devicePort.PortName, MsgId.MSG_ID_SET_PAN_ID_RESPONSE);
         if (response != null)

@@ -50,7 +50,7 @@ namespace UltraHybridTestAndConfigurationLib.BoardConfig
 
             if (retVal == OpResult.Ok)
             {
-                byte[] locationBytes1 = readList.Slice(LOCATION_LINE_1_ADDR, LOCATION_LINE_1_SIZE).ToArray();
+                byte[] locationBytes1 = readList.GetRange(LOCATION_LINE_1_ADDR, LOCATION_LINE_1_SIZE).ToArray();
                 // A first byte of 0xFF marks an erased, never-written field, so the line stays
                 // empty.
                 if (locationBytes1[0] != 0xFF)
@@ -58,7 +58,7 @@ namespace UltraHybridTestAndConfigurationLib.BoardConfig
                     locationLine1 = Utils.BytesToString(locationBytes1);
                 }
 
-                byte[] locationBytes2 = readList.Slice(LOCATION_LINE_2_ADDR, LOCATION_LINE_2_SIZE).ToArray();
+                byte[] locationBytes2 = readList.GetRange(LOCATION_LINE_2_ADDR, LOCATION_LINE_2_SIZE).ToArray();
                 if (locationBytes2[0] != 0xFF)
                 {
                     locationLine2 = Utils.BytesToString(locationBytes2);
@@ -155,7 +155,7 @@ namespace UltraHybridTestAndConfigurationLib.BoardConfig
 
             if (retVal == OpResult.Ok)
             {
-                byte[] bytes = readList.Slice(MAX_CASHOUT_ADDR, MAX_CASHOUT_SIZE).ToArray();
+                byte[] bytes = readList.GetRange(MAX_CASHOUT_ADDR, MAX_CASHOUT_SIZE).ToArray();
                 maxCashout = bytes[0];
                 maxCashout |= (uint)bytes[1] << 8;
                 maxCashout |= (uint)bytes[2] << 16;

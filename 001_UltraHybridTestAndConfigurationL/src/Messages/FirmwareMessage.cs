@@ -47,10 +47,10 @@ namespace UltraHybridTestAndConfigurationLib.Messages
     }
 
     /// <summary>
-    /// Source and port are left at 0, the INVALID values. CreateMessageFromData rejects such
-    /// messages, so only outgoing messages should be built this way.
+    /// Source and port are left at 0: the test and configuration tool over USB CDC, as outgoing
+    /// messages are sent.
     /// </summary>
-    public FirmwareMessage(MsgId id, UInt32 arg1, UInt32 arg2, List<byte>? data = null) : this(id, 0, 0, arg1, arg2, data) { }
+    public FirmwareMessage(MsgId id, UInt32 arg1 = 0, UInt32 arg2 = 0, List<byte>? data = null) : this(id, 0, 0, arg1, arg2, data) { }
     public FirmwareMessage(MsgId id) : this(id, 0, 0, 0, 0) { }
 
     public bool DataMatches(FirmwareMessage other)

@@ -388,7 +388,7 @@ public class GameMetrics
         // A single byte at the copy address decides which of the two metric store addresses holds
         // the data.
         OpResult opResult = Fram.Read(devicePort, GameMetrics.MEMORY_ADDRRES_METRIC_COPY_STORE, 1, out metricsData);
-        if (opResult != OpResult.Success)
+        if (opResult != OpResult.Ok)
         {
             return opResult;
         }
@@ -406,7 +406,7 @@ public class GameMetrics
 
         opResult = Fram.Read(devicePort, index, 1, out metricsData);
 
-        if (opResult != OpResult.Success)
+        if (opResult != OpResult.Ok)
         {
             return opResult;
         }

@@ -7,7 +7,7 @@ public static class Battery
 {
     public static OpResult ReadVoltage(DevicePort devicePort, out float voltage)
     {
-        var msg = new FirmwareMessage(MsgId.MSG_ID_BATTERY_READ);
+        var msg = new FirmwareMessage(MsgId.MSG_ID_BATTERY_REQUEST);
         var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_BATTERY_RESPONSE);
         if (rsp != null)
         {

@@ -9,7 +9,7 @@ public static class DipSwitches
 {
     public static OpResult Read(DevicePort devicePort, out string switches)
     {
-        var msg = new FirmwareMessage(MsgId.MSG_ID_DIP_SWITCH_READ);
+        var msg = new FirmwareMessage(MsgId.MSG_ID_DIP_SWITCH_REQUEST);
         var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_DIP_SWITCH_RESPONSE);
         if (rsp != null)
         {
@@ -24,7 +24,7 @@ public static class DipSwitches
 
     public static OpResult Read(DevicePort devicePort, out bool[] switches)
     {
-        var msg = new FirmwareMessage(MsgId.MSG_ID_DIP_SWITCH_READ);
+        var msg = new FirmwareMessage(MsgId.MSG_ID_DIP_SWITCH_REQUEST);
         var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_DIP_SWITCH_RESPONSE);
         switches = new bool[16];
         if (rsp != null)
@@ -40,7 +40,7 @@ public static class DipSwitches
 
             return OpResult.Ok;
         }
-        Array.Clear(switches);
+        Array.Clear(switches, 0, switches.Length);
         return OpResult.NoResponse;
     }
 

@@ -20,7 +20,7 @@ public static class ExternalFlash
     /// <returns>OpResult</returns>
     public static OpResult Read(DevicePort devicePort, uint address, uint numBytes, out List<byte>? data)
     {
-        // Requests are split into pieces of at most MaxDataLen bytes, each sent with its address
+        // Requests are split into pieces of at most MSG_MAX_DATA_LENGTH bytes, each sent with its address
         // and length.
         data = new();
         var remaining = numBytes;
@@ -28,9 +28,9 @@ public static class ExternalFlash
         while (remaining > 0)
         {
             var len = remaining;
-            if (len > FirmwareMessage.MaxDataLen)
+            if (len > FirmwareMessage.MSG_MAX_DATA_LENGTH)
             {
-                len = FirmwareMessage.MaxDataLen;
+                len = FirmwareMessage.MSG_MAX_DATA_LENGTH;
             }
 
             var msg = new FirmwareMessage(MsgId.MSG_ID_EXTERNAL_FLASH_READ_REQUEST, address, len);
@@ -71,12 +71,12 @@ public static class ExternalFlash
         while (remaining > 0)
         {
             var len = remaining;
-            if (len > FirmwareMessage.MaxDataLen)
+            if (len > FirmwareMessage.MSG_MAX_DATA_LENGTH)
             {
-                len = FirmwareMessage.MaxDataLen;
+                len = FirmwareMessage.MSG_MAX_DATA_LENGTH;
             }
 
-            var msg = new FirmwareMessage(MsgId.MSG_ID_EXTERNAL_FLASH_WRITE_REQUEST, address, len, data.Slice(offset, (int)len));
+            var msg = new FirmwareMessage(MsgId.MSG_ID_EXTERNAL_FLASH_WRITE_REQUEST, address, len, data.GetRange(offset, (int)len));
             var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_EXTERNAL_FLASH_WRITE_RESPONSE);
             if (rsp != null)
             {

@@ -28,9 +28,9 @@ public static class Fram
         while (remaining > 0)
         {
             var len = remaining;
-            if (len > FirmwareMessage.MaxDataLen)
+            if (len > FirmwareMessage.MSG_MAX_DATA_LENGTH)
             {
-                len = FirmwareMessage.MaxDataLen;
+                len = FirmwareMessage.MSG_MAX_DATA_LENGTH;
             }
 
             var msg = new FirmwareMessage(MsgId.MSG_ID_FRAM_READ_REQUEST, address, len);
@@ -69,12 +69,12 @@ public static class Fram
         while (remaining > 0)
         {
             var len = remaining;
-            if (len > FirmwareMessage.MaxDataLen)
+            if (len > FirmwareMessage.MSG_MAX_DATA_LENGTH)
             {
-                len = FirmwareMessage.MaxDataLen;
+                len = FirmwareMessage.MSG_MAX_DATA_LENGTH;
             }
 
-            var msg = new FirmwareMessage(MsgId.MSG_ID_FRAM_WRITE_REQUEST, address, len, data.Slice(offset, (int)len));
+            var msg = new FirmwareMessage(MsgId.MSG_ID_FRAM_WRITE_REQUEST, address, len, data.GetRange(offset, (int)len));
             var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_FRAM_WRITE_RESPONSE);
             if (rsp != null)
             {

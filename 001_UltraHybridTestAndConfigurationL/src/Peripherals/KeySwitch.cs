@@ -7,7 +7,7 @@ public static class KeySwitch
 {
     public static OpResult Read(DevicePort devicePort, out bool isOn, out uint onCount)
     {
-        var msg = new FirmwareMessage(MsgId.MSG_ID_KEY_SWITCH_READ);
+        var msg = new FirmwareMessage(MsgId.MSG_ID_KEY_SWITCH_REQUEST);
         var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_KEY_SWITCH_RESPONSE);
         if (rsp != null)
         {

@@ -36,7 +36,7 @@ public class KeyPad
     public static OpResult GetKeyPressedCounts(DevicePort devicePort, out byte[] keyPressedCounts)
     {
         keyPressedCounts = new byte[16];
-        var msg = new FirmwareMessage(MsgId.MSG_ID_KEYPAD_READ);
+        var msg = new FirmwareMessage(MsgId.MSG_ID_KEYPAD_REQUEST);
         var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_KEYPAD_RESPONSE);
         if (rsp != null)
         {

@@ -1,15 +1,5 @@
 namespace UltraHybridTestAndConfigurationLib.Messages.Enums
 {
-  public enum MsgPort : byte
-  {
-    MSG_PORT_INVALID = 0x00,
-    MSG_PORT_DIAGNOSTIC = 0x01,
-    MSG_PORT_KEYPAD = 0x02,
-    MSG_PORT_DOOR_C_ADA = 0x03,
-    MSG_PORT_DOOR_A = 0x04,
-    MSG_PORT_DOOR_B_D = 0x05,
-  };
-
   public static class MsgPortUtils
   {
     /// <summary>

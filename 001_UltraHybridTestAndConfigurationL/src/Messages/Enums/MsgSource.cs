@@ -1,19 +1,9 @@
 namespace UltraHybridTestAndConfigurationLib.Messages.Enums
 {
-  public enum MsgSource : byte
-  {
-    MSG_SOURCE_INVALID = 0x00,
-    MSG_SOURCE_TEST_AND_CONFIG_TOOL = 0x01,
-    MSG_SOURCE_HOST = 0x02,
-    MSG_SOURCE_GAME_INTERFACE = 0x03,
-    MSG_SOURCE_DIAGNOSTIC_INTERFACE = 0x04,
-  };
-
   public static class MsgSourceUtils
   {
     /// <summary>
-    /// Any byte from 4 upward maps to INVALID, including 0x04, which is the diagnostic interface
-    /// value.
+    /// Bytes 0..3 map directly to sources; 0x04 (INVALID) and anything higher are INVALID.
     /// </summary>
     public static MsgSource MsgSourceFromByte(byte b)
     {
