@@ -21,6 +21,7 @@ namespace UltraHybridUtility
 
         public FormMetrics(string title, DevicePort devicePort)
         {
+            Font = new Font("Segoe UI", 9F);
             InitializeComponent();
 
             _devicePort = devicePort;

@@ -19,6 +19,7 @@ namespace UltraHybridUtility
 
         public FormPanId(DevicePort devicePort)
         {
+            Font = new Font("Segoe UI", 9F);
             InitializeComponent();
 
             _devicePort = devicePort;
