@@ -29,7 +29,7 @@ public partial class FormMain : Form
 
     public FormMain()
     {
-        Font = new Font("Segoe UI", 9F);
+        Font = ApplicationConfiguration.DefaultFont;
         InitializeComponent();
 
         this.Text = "Ultra Hybrid Utility V1.0G";

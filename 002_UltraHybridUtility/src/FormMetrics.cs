@@ -21,7 +21,7 @@ namespace UltraHybridUtility
 
         public FormMetrics(string title, DevicePort devicePort)
         {
-            Font = new Font("Segoe UI", 9F);
+            Font = ApplicationConfiguration.DefaultFont;
             InitializeComponent();
 
             _devicePort = devicePort;

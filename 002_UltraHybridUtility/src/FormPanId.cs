@@ -19,7 +19,7 @@ namespace UltraHybridUtility
 
         public FormPanId(DevicePort devicePort)
         {
-            Font = new Font("Segoe UI", 9F);
+            Font = ApplicationConfiguration.DefaultFont;
             InitializeComponent();
 
             _devicePort = devicePort;
