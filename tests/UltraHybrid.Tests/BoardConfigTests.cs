@@ -12,52 +12,41 @@ using UltraHybridUtility;
 namespace UltraHybrid.Tests;
 
 /// <summary>The Host and Game Interface tab jobs, through the library calls their handlers make.</summary>
-public class BoardConfigTests : IClassFixture<Boards>
+public class BoardConfigTests(Boards boards) : BoardTestsBase(boards)
 {
-    private readonly Boards _boards;
-    private readonly DevicePort _host;
-    private readonly DevicePort _game;
-
-    public BoardConfigTests(Boards boards)
-    {
-        _boards = boards;
-        _host = boards.Host.Discover();
-        _game = boards.Game.Discover();
-    }
-
     [Fact]
     public void LocationLinesAreWrittenCutTo20CharactersAndReadBack()
     {
-        Assert.Equal(OpResult.Ok, HostCustomerData.ReadLocationData(_host, out var line1, out var line2));
+        Assert.Equal(OpResult.Ok, HostCustomerData.ReadLocationData(Host, out var line1, out var line2));
         Assert.Equal(("", ""), (line1, line2));
 
-        Assert.Equal(OpResult.Ok, HostCustomerData.WriteLocationData(_host, "Main Street Bar and Grill", "Springfield"));
-        Assert.Equal(OpResult.Ok, HostCustomerData.ReadLocationData(_host, out line1, out line2));
+        Assert.Equal(OpResult.Ok, HostCustomerData.WriteLocationData(Host, "Main Street Bar and Grill", "Springfield"));
+        Assert.Equal(OpResult.Ok, HostCustomerData.ReadLocationData(Host, out line1, out line2));
         Assert.Equal(("Main Street Bar and ", "Springfield"), (line1, line2));
     }
 
     [Fact]
     public void CashoutLimitIsStoredInCentsAndReadBackInDollars()
     {
-        Assert.Equal(OpResult.Ok, HostCustomerData.ReadMaxCashout(_host, out var dollars));
+        Assert.Equal(OpResult.Ok, HostCustomerData.ReadMaxCashout(Host, out var dollars));
         Assert.Equal(5u, dollars);
 
-        Assert.Equal(OpResult.Ok, HostCustomerData.WriteMaxCashout(_host, 250));
-        Assert.Equal(OpResult.Ok, HostCustomerData.ReadMaxCashout(_host, out dollars));
+        Assert.Equal(OpResult.Ok, HostCustomerData.WriteMaxCashout(Host, 250));
+        Assert.Equal(OpResult.Ok, HostCustomerData.ReadMaxCashout(Host, out dollars));
         Assert.Equal(250u, dollars);
-        Assert.Equal(OpResult.Ok, ExternalFlash.Read(_host, 44, 4, out var cents));
+        Assert.Equal(OpResult.Ok, ExternalFlash.Read(Host, 44, 4, out var cents));
         Assert.Equal(BitConverter.GetBytes(25000u), cents);
     }
 
     [Fact]
     public void HostDataIsRefusedOnAGameBoardExceptTheCashoutWrite()
     {
-        Assert.Equal(OpResult.Failed, HostCustomerData.ReadLocationData(_game, out _, out _));
-        Assert.Equal(OpResult.Failed, HostCustomerData.WriteLocationData(_game, "a", "b"));
-        Assert.Equal(OpResult.Failed, HostCustomerData.ReadMaxCashout(_game, out var dollars));
+        Assert.Equal(OpResult.Failed, HostCustomerData.ReadLocationData(Game, out _, out _));
+        Assert.Equal(OpResult.Failed, HostCustomerData.WriteLocationData(Game, "a", "b"));
+        Assert.Equal(OpResult.Failed, HostCustomerData.ReadMaxCashout(Game, out var dollars));
         Assert.Equal(5u, dollars);
         // As its comment says, the cashout write does not check the board type.
-        Assert.Equal(OpResult.Ok, HostCustomerData.WriteMaxCashout(_game, 7));
+        Assert.Equal(OpResult.Ok, HostCustomerData.WriteMaxCashout(Game, 7));
     }
 
     [Fact]
@@ -65,8 +54,8 @@ public class BoardConfigTests : IClassFixture<Boards>
     {
         foreach (var offset in new[] { 3, -5 })
         {
-            Assert.Equal(OpResult.Ok, Rtc.SetDateAndTime(_host, offset));
-            Assert.Equal(OpResult.Ok, Rtc.GetDateAndTime(_host, out var text));
+            Assert.Equal(OpResult.Ok, Rtc.SetDateAndTime(Host, offset));
+            Assert.Equal(OpResult.Ok, Rtc.GetDateAndTime(Host, out var text));
             var clock = DateTime.ParseExact(text, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             Assert.InRange((clock - DateTime.Now.AddHours(offset)).TotalSeconds, -5, 5);
         }
@@ -99,13 +88,13 @@ public class BoardConfigTests : IClassFixture<Boards>
     [Fact]
     public void CentsPerPulseForTheFiveGamesAreWrittenAndReadBackInOrder()
     {
-        Assert.Equal(OpResult.Ok, GameCustomerData.ReadGameCreditData(_game, out var coinIn, out var coinOut));
+        Assert.Equal(OpResult.Ok, GameCustomerData.ReadGameCreditData(Game, out var coinIn, out var coinOut));
         Assert.Equal(new uint[10], coinIn.Concat(coinOut));
 
         var newIn = new List<uint> { 1, 25, 100, 5000, 1000000 };
         var newOut = new List<uint> { 2, 50, 200, 10000, 999999 };
-        Assert.Equal(OpResult.Ok, GameCustomerData.WriteGameCreditData(_game, newIn, newOut));
-        Assert.Equal(OpResult.Ok, GameCustomerData.ReadGameCreditData(_game, out coinIn, out coinOut));
+        Assert.Equal(OpResult.Ok, GameCustomerData.WriteGameCreditData(Game, newIn, newOut));
+        Assert.Equal(OpResult.Ok, GameCustomerData.ReadGameCreditData(Game, out coinIn, out coinOut));
         Assert.Equal(newIn, coinIn);
         Assert.Equal(newOut, coinOut);
     }
@@ -113,16 +102,16 @@ public class BoardConfigTests : IClassFixture<Boards>
     [Fact]
     public void PanIdIsWrittenAndReadBackOnEachBoardAndAnUnparsableOneIsNotSent()
     {
-        foreach (var port in new[] { _host, _game })
+        foreach (var port in new[] { Host, Game })
         {
             Assert.Equal(OpResult.Ok, CommonCustomerData.WritePanId(port, "1234"));
             Assert.Equal(OpResult.Ok, CommonCustomerData.ReadPanId(port, out var panId));
             Assert.Equal("1234", panId);
         }
 
-        var sent = _boards.Host.Log.Count(line => line.StartsWith("set PAN ID"));
-        Assert.Equal(OpResult.Failed, CommonCustomerData.WritePanId(_host, "12a4"));
-        Assert.Equal(sent, _boards.Host.Log.Count(line => line.StartsWith("set PAN ID")));
+        var sent = Boards.Host.Log.Count(line => line.StartsWith("set PAN ID"));
+        Assert.Equal(OpResult.Failed, CommonCustomerData.WritePanId(Host, "12a4"));
+        Assert.Equal(sent, Boards.Host.Log.Count(line => line.StartsWith("set PAN ID")));
     }
 
     [Fact]
@@ -130,13 +119,13 @@ public class BoardConfigTests : IClassFixture<Boards>
     {
         foreach (var (port, size, crcOffset, first, second, selector) in new[]
                  {
-                     (_host, MetricsReportTests.HostBlockSize, MetricsReportTests.HostCrcOffset, HostMetrics.MEMORY_ADDRESS_METRICS_STORE,
+                     (Host, MetricsReportTests.HostBlockSize, MetricsReportTests.HostCrcOffset, HostMetrics.MEMORY_ADDRESS_METRICS_STORE,
                          HostMetrics.MEMORY_ADDRESS_2_METRICS_STORE, HostMetrics.MEMORY_ADDRRES_METRIC_COPY_STORE),
-                     (_game, MetricsReportTests.GameBlockSizes[3], MetricsReportTests.GameCrcOffset, GameMetrics.MEMORY_ADDRESS_METRICS_STORE,
+                     (Game, MetricsReportTests.GameBlockSizes[3], MetricsReportTests.GameCrcOffset, GameMetrics.MEMORY_ADDRESS_METRICS_STORE,
                          GameMetrics.MEMORY_ADDRESS_2_METRICS_STORE, GameMetrics.MEMORY_ADDRRES_METRIC_COPY_STORE),
                  })
         {
-            var isHost = port == _host;
+            var isHost = port == Host;
             OpResult Read(out byte version, out List<byte> data) => isHost
                 ? HostMetrics.GetMetricsData(port, out version, out data)
                 : GameMetrics.GetMetricsData(port, out version, out data);

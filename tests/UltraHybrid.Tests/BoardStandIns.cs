@@ -110,3 +110,29 @@ public sealed class Boards : IDisposable
         Game.Dispose();
     }
 }
+
+/// <summary>Tests on the shared host and game stand-ins, each port found as FormMain finds it.</summary>
+public abstract class BoardTestsBase : IClassFixture<Boards>
+{
+    protected readonly Boards Boards;
+    protected readonly DevicePort Host;
+    protected readonly DevicePort Game;
+
+    protected BoardTestsBase(Boards boards)
+    {
+        Boards = boards;
+        Host = boards.Host.Discover();
+        Game = boards.Game.Discover();
+    }
+
+    /// <summary>The stand-in logs a request when it acts on it; waits a little for the line.</summary>
+    protected static bool Logged(BoardStandIn board, string line)
+    {
+        for (var i = 0; i < 50 && !board.Log.Contains(line); i++)
+        {
+            Thread.Sleep(100);
+        }
+
+        return board.Log.Contains(line);
+    }
+}

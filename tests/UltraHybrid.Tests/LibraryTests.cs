@@ -7,31 +7,6 @@ using UltraHybridTestAndConfigurationLib.Peripherals;
 namespace UltraHybrid.Tests;
 
 /// <summary>The library's jobs for its other callers, on board stand-ins.</summary>
-public abstract class BoardTestsBase : IClassFixture<Boards>
-{
-    protected readonly Boards Boards;
-    protected readonly DevicePort Host;
-    protected readonly DevicePort Game;
-
-    protected BoardTestsBase(Boards boards)
-    {
-        Boards = boards;
-        Host = boards.Host.Discover();
-        Game = boards.Game.Discover();
-    }
-
-    /// <summary>The stand-in logs a request when it acts on it; waits a little for the line.</summary>
-    protected static bool Logged(BoardStandIn board, string line)
-    {
-        for (var i = 0; i < 50 && !board.Log.Contains(line); i++)
-        {
-            Thread.Sleep(100);
-        }
-
-        return board.Log.Contains(line);
-    }
-}
-
 public class PeripheralTests(Boards boards) : BoardTestsBase(boards)
 {
     [Fact]
