@@ -3,7 +3,7 @@ namespace UltraHybridTestAndConfigurationLib.Messages.Enums
   public static class MsgIdUtils
   {
     /// <summary>
-    /// Any byte below 0x41 is cast directly, even values with no named member.
+    /// Any byte below 0x41 (MSG_ID_INVALID) is cast directly; anything higher is INVALID.
     /// </summary>
     public static MsgId MsgIdFromByte(byte b)
     {
