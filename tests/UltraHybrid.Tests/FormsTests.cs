@@ -60,6 +60,9 @@ public class FormsTests
 
             Assert.True(Field<Button>(form, "btnHostConnect").Enabled);
             Assert.False(Field<GroupBox>(form, "grpExpansionGames").Visible);
+            Field<CheckBox>(form, "chkShowExpGames").Checked = true;
+            Assert.True(Field<GroupBox>(form, "grpExpansionGames").Visible);
+            Assert.Equal(275, Field<GroupBox>(form, "grpGameCoinConfig").Height);
 
             // With nothing changed, closing does not ask.
             form.Close();
