@@ -59,7 +59,8 @@ public class FormsTests
             }
 
             Assert.True(Field<Button>(form, "btnHostConnect").Enabled);
-            Assert.False(Field<GroupBox>(form, "grpExpansionGames").Visible);
+            Assert.Equal(150, Field<GroupBox>(form, "grpGameCoinConfig").Height);
+            Field<TabControl>(form, "tabControl").SelectedIndex = 1;
             Field<CheckBox>(form, "chkShowExpGames").Checked = true;
             Assert.True(Field<GroupBox>(form, "grpExpansionGames").Visible);
             Assert.Equal(275, Field<GroupBox>(form, "grpGameCoinConfig").Height);
