@@ -25,59 +25,41 @@ public class MetricsReportTests
 
     private static (bool created, string report, string error) Host(byte version, List<byte> block)
     {
-        var created = HostMetrics.CreateMetricsReport(version, block, "HOST FW", "D1", "B1", "R1",
+        var created = HostMetrics.CreateMetricsReport(version, block, "FW 1.2", "D1", "B1", "R1",
             new DateTime(2024, 3, 5), out var report, out var error);
         return (created, report, error);
     }
 
     private static (bool created, string report, string error) Game(byte version, List<byte> block)
     {
-        var created = GameMetrics.CreateMetricsReport(version, block, "GAME FW", "D1", "B1", "R1",
+        var created = GameMetrics.CreateMetricsReport(version, block, "FW 1.2", "D1", "B1", "R1",
             null, out var report, out var error);
         return (created, report, error);
     }
 
     [Theory]
-    [InlineData(1)]
-    [InlineData(2)]
-    [InlineData(3)]
-    public void HostReportsEachLayoutAndRefusesBadBlocks(byte version)
+    [InlineData(true, 1)]
+    [InlineData(true, 2)]
+    [InlineData(true, 3)]
+    [InlineData(false, 1)]
+    [InlineData(false, 2)]
+    [InlineData(false, 3)]
+    public void EachLayoutGivesItsReportAndBadBlocksAreRefused(bool host, byte version)
     {
-        var (created, report, error) = Host(version, Block(version, HostBlockSize, HostCrcOffset, 4242));
-        Assert.True(created, error);
-        Assert.Contains("Ultra Hybrid Host Metrics", report);
-        Assert.Contains("HOST FW", report);
-        Assert.Contains($"Metrics Version:        {version}", report);
-        Assert.Contains("Power Cycle Count:      4242", report);
+        var size = host ? HostBlockSize : GameBlockSizes[version];
+        var crcOffset = host ? HostCrcOffset : GameCrcOffset;
+        (bool created, string report, string error) Report(List<byte> block) => host ? Host(version, block) : Game(version, block);
 
-        Assert.Equal("Metrics have not been initialized.",
-            Host(version, Block(version, HostBlockSize, HostCrcOffset, 4242, live: 0x1234)).error);
-        Assert.Equal("Metrics CRC did not match calculated CRC.",
-            Host(version, Block(version, HostBlockSize, HostCrcOffset, 4242, sumError: 1)).error);
-        Assert.Equal("Device did not send enough data.",
-            Host(version, Block(version, HostBlockSize, HostCrcOffset, 4242).GetRange(0, HostBlockSize - 1)).error);
-    }
-
-    [Theory]
-    [InlineData(1)]
-    [InlineData(2)]
-    [InlineData(3)]
-    public void GameReportsEachLayoutAndRefusesBadBlocks(byte version)
-    {
-        var size = GameBlockSizes[version];
-        var (created, report, error) = Game(version, Block(version, size, GameCrcOffset, 4242));
+        var (created, report, error) = Report(Block(version, size, crcOffset, 4242));
         Assert.True(created, error);
-        Assert.Contains("Ultra Hybrid Game Interface Metrics", report);
-        Assert.Contains("GAME FW", report);
+        Assert.Contains(host ? "Ultra Hybrid Host Metrics" : "Ultra Hybrid Game Interface Metrics", report);
+        Assert.Contains("FW 1.2", report);
         Assert.Matches($@"Metrics Version: +{version}\r\n", report);
         Assert.Matches(@"Power Cycle Count: +4242\r\n", report);
 
-        Assert.Equal("Metrics have not been initialized.",
-            Game(version, Block(version, size, GameCrcOffset, 4242, live: 0x1234)).error);
-        Assert.Equal("Metrics CRC did not match calculated CRC.",
-            Game(version, Block(version, size, GameCrcOffset, 4242, sumError: 1)).error);
-        Assert.Equal("Device did not send enough data.",
-            Game(version, Block(version, size, GameCrcOffset, 4242).GetRange(0, size - 1)).error);
+        Assert.Equal("Metrics have not been initialized.", Report(Block(version, size, crcOffset, 4242, live: 0x1234)).error);
+        Assert.Equal("Metrics CRC did not match calculated CRC.", Report(Block(version, size, crcOffset, 4242, sumError: 1)).error);
+        Assert.Equal("Device did not send enough data.", Report(Block(version, size, crcOffset, 4242).GetRange(0, size - 1)).error);
     }
 
     [Fact]
