@@ -104,6 +104,14 @@ public sealed class Boards : IDisposable
 
     public BoardStandIn Game { get; } = new("game", "--firmware", GameFirmware);
 
+    private DevicePort? _hostPort;
+    private DevicePort? _gamePort;
+
+    /// <summary>The ports, discovered once for the whole test class.</summary>
+    public DevicePort HostPort => _hostPort ??= Host.Discover();
+
+    public DevicePort GamePort => _gamePort ??= Game.Discover();
+
     public void Dispose()
     {
         Host.Dispose();
@@ -121,8 +129,8 @@ public abstract class BoardTestsBase : IClassFixture<Boards>
     protected BoardTestsBase(Boards boards)
     {
         Boards = boards;
-        Host = boards.Host.Discover();
-        Game = boards.Game.Discover();
+        Host = boards.HostPort;
+        Game = boards.GamePort;
     }
 
     /// <summary>The stand-in logs a request when it acts on it; waits a little for the line.</summary>
