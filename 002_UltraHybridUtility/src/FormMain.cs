@@ -201,9 +201,10 @@ public partial class FormMain : Form
 
             if (result)
             {
-                // The snapshot is updated only after the device confirms success. A failed write
-                // leaves the edits marked as unsaved.
-                UpdateLastSavedHostData();
+                // The saved location is updated only after the device confirms success. A failed
+                // write leaves the edits marked as unsaved.
+                _lastSavedHostData.LocationLine1 = txtHostLocLine1.Text;
+                _lastSavedHostData.LocationLine2 = txtHostLocLine2.Text;
             }
             else
             {
@@ -280,9 +281,8 @@ public partial class FormMain : Form
 
             if (result)
             {
-                // This refreshes the whole host snapshot, so it also covers any unwritten location
-                // edits.
-                UpdateLastSavedHostData();
+                // Only the cashout is marked saved; unwritten location edits stay unsaved.
+                _lastSavedHostData.MaxCashout = (uint)spinnerCashoutLimit.Value;
             }
             else
             {
@@ -404,9 +404,10 @@ public partial class FormMain : Form
             result = false;
         }
 
-        // The saved snapshot is refreshed even when the read fails. The blanked fields then count
-        // as "saved", and closing afterwards raises no unsaved-changes warning.
-        UpdateLastSavedHostData();
+        // The saved location is refreshed even when the read fails. The blanked fields then count
+        // as "saved", and closing afterwards raises no unsaved-changes warning for them.
+        _lastSavedHostData.LocationLine1 = txtHostLocLine1.Text;
+        _lastSavedHostData.LocationLine2 = txtHostLocLine2.Text;
 
         return result;
     }
@@ -476,9 +477,9 @@ public partial class FormMain : Form
             result = false;
         }
 
-        // The snapshot is refreshed on the failure path too, so the fallback value of 5 is treated
-        // as saved.
-        UpdateLastSavedHostData();
+        // The saved cashout is refreshed on the failure path too, so the fallback value of 5 is
+        // treated as saved.
+        _lastSavedHostData.MaxCashout = (uint)spinnerCashoutLimit.Value;
 
         return result;
     }
@@ -700,7 +701,7 @@ public partial class FormMain : Form
         if (_connectedHost != null)
         {
             // The dialog is modal and runs on the same connected port object as this form.
-            FormPanId frm = new FormPanId(_connectedHost);
+            using FormPanId frm = new FormPanId(_connectedHost);
             frm.ShowDialog();
         }
         else
@@ -714,7 +715,7 @@ public partial class FormMain : Form
     {
         if (_connectedGame != null)
         {
-            FormPanId frm = new FormPanId(_connectedGame);
+            using FormPanId frm = new FormPanId(_connectedGame);
             frm.ShowDialog();
         }
         else
@@ -728,7 +729,7 @@ public partial class FormMain : Form
     {
         if (_connectedHost != null)
         {
-            FormMetrics frm = new FormMetrics("Host Metrics", _connectedHost);
+            using FormMetrics frm = new FormMetrics("Host Metrics", _connectedHost);
             frm.ShowDialog();
         }
         else
@@ -742,7 +743,7 @@ public partial class FormMain : Form
     {
         if (_connectedGame != null)
         {
-            FormMetrics frm = new FormMetrics("Game Metrics", _connectedGame);
+            using FormMetrics frm = new FormMetrics("Game Metrics", _connectedGame);
             frm.ShowDialog();
         }
         else

@@ -81,6 +81,44 @@ public class BoardConfigTests(Boards boards) : BoardTestsBase(boards)
         });
     }
 
+    [Fact]
+    public void ClosingAsksWhileAnEditIsUnwrittenThoughAnotherValueWasWrittenOrRead()
+    {
+        FormsTests.OnUiThread(() =>
+        {
+            using var form = new FormMain();
+            form.Show();
+            var line1 = FormsTests.Field<TextBox>(form, "txtHostLocLine1");
+            var cashout = FormsTests.Field<NumericUpDown>(form, "spinnerCashoutLimit");
+            foreach (var (edit, handler) in new (Action, string)[]
+                     {
+                         (() => { line1.Text = "Main Street"; cashout.Value = 1234; }, "btnHostWriteLocationData_Click"),
+                         (() => line1.Text = "Elm Street", "btnWriteMaxCashout_Click"),
+                         (() => cashout.Value = 4321, "btnHostReadLocationData_Click"),
+                     })
+            {
+                Click(form, "btnHostConnect_Click");
+                edit();
+                Click(form, handler);
+                // Answers the question No, as a user who wants to keep the edit does.
+                var asked = "";
+                using var answer = new System.Windows.Forms.Timer { Interval = 200 };
+                answer.Tick += (_, _) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    {
+                        asked = box.Text;
+                        box.DialogResult = DialogResult.No;
+                    }
+                };
+                answer.Start();
+                form.Close();
+                answer.Stop();
+                Assert.Equal(("Warning", false), (asked, form.IsDisposed));
+            }
+        });
+    }
+
     private static void Click(Form form, string handler) =>
         form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)!
             .Invoke(form, new object[] { form, EventArgs.Empty });
