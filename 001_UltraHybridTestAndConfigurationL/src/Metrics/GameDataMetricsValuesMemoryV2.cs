@@ -238,8 +238,8 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
                 // Populate report general info
                 report.Append($"Firmware Version:          {((firmwareVersion != "") ? firmwareVersion : "N/A")}\r\n");
                 report.Append($"Device Serial Number:      {((deviceSerialNumber != "") ? deviceSerialNumber : "N/A")}\r\n");
-                report.Append($"Board Serial Number:       {((deviceSerialNumber != "") ? boardSerialNumber : "N/A")}\r\n");
-                report.Append($"Board Revision:            {((deviceSerialNumber != "") ? boardRevision : "N/A")}\r\n");
+                report.Append($"Board Serial Number:       {((boardSerialNumber != "") ? boardSerialNumber : "N/A")}\r\n");
+                report.Append($"Board Revision:            {((boardRevision != "") ? boardRevision : "N/A")}\r\n");
                 report.Append($"Manufacturing Date:        {(manufacturingDate != null ? ((DateTime)manufacturingDate).ToString("MMMM d, yyyy") : "N/A")}\r\n\r\n");
                 report.Append($"Metrics Version:           {metricsValues.nMetricVersion}\r\n");
                 report.Append($"Total Power On Seconds:    {metricsValues.nTotalPowerSeconds} ({Utils.MsToDaysHhMmSs(metricsValues.nTotalPowerSeconds)})\r\n");

@@ -210,10 +210,8 @@ internal struct HostDataMetricsValuesMemoryV1
             report.Append(DateTime.Now.ToString("MMMM d, yyyy")).Append("\r\n\r\n");
             report.Append($"Firmware Version:       {(firmwareVersion != "" ? firmwareVersion : "N/A")}\r\n");
             report.Append($"Device Serial Number:   {(deviceSerialNumber != "" ? deviceSerialNumber : "N/A")}\r\n");
-            // These two lines test deviceSerialNumber, not their own value, so they print N/A
-            // whenever the device serial number is empty.
-            report.Append($"Board Serial Number:    {(deviceSerialNumber != "" ? boardSerialNumber : "N/A")}\r\n");
-            report.Append($"Board Revision:         {(deviceSerialNumber != "" ? boardRevision : "N/A")}\r\n");
+            report.Append($"Board Serial Number:    {(boardSerialNumber != "" ? boardSerialNumber : "N/A")}\r\n");
+            report.Append($"Board Revision:         {(boardRevision != "" ? boardRevision : "N/A")}\r\n");
             report.Append($"Manufacturing Date:     {(manufacturingDate != null ? manufacturingDate.Value.ToString("MMMM d, yyyy") : "N/A")}\r\n\r\n");
 
             report.Append($"Metrics Version:        {metricsDataValues.nMetricVersion}\r\n");
