@@ -6,7 +6,7 @@
 # to the stand-ins (see stubs/BoardStandIn/Program.cs).
 set -euo pipefail
 cd "$(dirname "$0")"
-app=002_UltraHybridUtility/bin/Debug/net48/UltraHybridUtility.exe
+app=UltraHybridUtility/bin/Debug/net48/UltraHybridUtility.exe
 board=stubs/BoardStandIn/bin/Debug/net48/BoardStandIn.exe
 modemlines=stubs/modemlines/libmodemlines.so
 if [ ! -f "$app" ] || [ ! -f "$board" ] || [ ! -f "$modemlines" ]; then
