@@ -111,10 +111,10 @@ public static class Utils
         return $"{hh:D2}:{mm:D2}:{ss:D2}.{remMs:D3}";
     }
 
-    public static string MsToDaysHhMmSs(uint ms)
+    public static string MsToDaysHhMmSs(uint seconds)
     {
-        // The argument is treated as seconds despite its name, so 90061 gives 1 days 01:01:01.
-        var ts = TimeSpan.FromSeconds(ms);
+        // Takes seconds despite the method's name, so 90061 gives 1 days 01:01:01.
+        var ts = TimeSpan.FromSeconds(seconds);
         return $"{ts.Days} days {ts.Hours:D2}:{ts.Minutes:D2}:{ts.Seconds:D2}";
     }
 

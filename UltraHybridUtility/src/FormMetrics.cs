@@ -60,7 +60,7 @@ namespace UltraHybridUtility
 
 
             OpResult OpRC;
-            byte BucketRevision;
+            byte MetricsVersion;
             List<byte> MetricsData = [];
 
             // Only host and game boards have metric readers. Any other device type is rejected
@@ -68,13 +68,13 @@ namespace UltraHybridUtility
             if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_HOST)
             {
                 SetBusy(true);
-                OpRC = HostMetrics.GetMetricsData(_devicePort, out BucketRevision, out MetricsData);
+                OpRC = HostMetrics.GetMetricsData(_devicePort, out MetricsVersion, out MetricsData);
                 SetBusy(false);
             }
             else if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_GAME_INTERFACE)
             {
                 SetBusy(true);
-                OpRC = GameMetrics.GetMetricsData(_devicePort, out BucketRevision, out MetricsData);
+                OpRC = GameMetrics.GetMetricsData(_devicePort, out MetricsVersion, out MetricsData);
                 SetBusy(false);
             }
             else
@@ -102,7 +102,7 @@ namespace UltraHybridUtility
                 // neither branch runs, which the earlier early return rules out.
                 if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_HOST)
                 {
-                    ReportCreated = HostMetrics.CreateMetricsReport(BucketRevision,
+                    ReportCreated = HostMetrics.CreateMetricsReport(MetricsVersion,
                                             MetricsData,
                                             _devicePort.FirmwareVersion,
                                             DeviceSerialNumber, BoardSerialNumber,
@@ -112,7 +112,7 @@ namespace UltraHybridUtility
                 }
                 else if (_devicePort.getDeviceType() == Enums.MsgSource.MSG_SOURCE_GAME_INTERFACE)
                 {
-                    ReportCreated = GameMetrics.CreateMetricsReport(BucketRevision,
+                    ReportCreated = GameMetrics.CreateMetricsReport(MetricsVersion,
                                             MetricsData,
                                             _devicePort.FirmwareVersion,
                                             DeviceSerialNumber, BoardSerialNumber,

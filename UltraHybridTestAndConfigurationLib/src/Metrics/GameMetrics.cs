@@ -85,8 +85,8 @@ internal struct GameDataMetricsValuesMemoryV3
         this.Reserved3 = new ushort[MAX_GAME];
         this.nLossCASHIN = new ushort[MAX_GAME];
         this.nLossCASHOUT = new ushort[MAX_GAME];
-        this.nTimeCommLoss_Sec = new uint[MAX_GAME];
-        this.nTotalPowerSecondsAtCommLoss = new uint[MAX_GAME];
+        this.nTimeCommLoss_Sec = new uint[NUM_COMM_LOSS_TIMES];
+        this.nTotalPowerSecondsAtCommLoss = new uint[NUM_COMM_LOSS_TIMES];
 
         // A long accumulator so the sum cannot overflow while adding; it is truncated to 32 bits
         // at the end.
@@ -170,9 +170,7 @@ internal struct GameDataMetricsValuesMemoryV3
         calculatedCRC += this.nCommLossCount;
         this.nCumulativeTimeCommLoss_Sec = metricsDataReader.ReadUInt32();
         calculatedCRC += this.nCumulativeTimeCommLoss_Sec;
-        // This loop reuses MAX_GAME as the number of logged comm losses; the count matches
-        // NUM_COMM_LOSS_TIMES, both being 5.
-        for (int time = 0; time < MAX_GAME; time++)
+        for (int time = 0; time < NUM_COMM_LOSS_TIMES; time++)
         {
             this.nTimeCommLoss_Sec[time] = metricsDataReader.ReadUInt32();
             calculatedCRC += this.nTimeCommLoss_Sec[time];
@@ -185,10 +183,10 @@ internal struct GameDataMetricsValuesMemoryV3
         // fields after it are still added.
         this.nAdditionCRC = metricsDataReader.ReadUInt32();
 
-        for (int game = 0; game < MAX_GAME; game++)
+        for (int time = 0; time < NUM_COMM_LOSS_TIMES; time++)
         {
-            this.nTotalPowerSecondsAtCommLoss[game] = metricsDataReader.ReadUInt32();
-            calculatedCRC += this.nTotalPowerSecondsAtCommLoss[game];
+            this.nTotalPowerSecondsAtCommLoss[time] = metricsDataReader.ReadUInt32();
+            calculatedCRC += this.nTotalPowerSecondsAtCommLoss[time];
         }
 
         this.nTotalSecondsWithoutHostComm = metricsDataReader.ReadUInt32();
@@ -253,12 +251,12 @@ internal struct GameDataMetricsValuesMemoryV3
             report.Append($"Total Seconds Disc. from Host:     {metricsDataValues.nTotalSecondsWithoutHostComm}\r\n");
             report.Append($"Total comm. loss seconds:          {metricsDataValues.nCumulativeTimeCommLoss_Sec} ({Utils.MsToDaysHhMmSs(metricsDataValues.nCumulativeTimeCommLoss_Sec)})\r\n");
             report.Append($"Comm. loss count:                  {metricsDataValues.nCommLossCount}\r\n");
-            report.Append($"\r\nLast {GameDataMetricsValuesMemoryV3.MAX_GAME} comm. losses (newest to oldest):\r\n");
+            report.Append($"\r\nLast {GameDataMetricsValuesMemoryV3.NUM_COMM_LOSS_TIMES} comm. losses (newest to oldest):\r\n");
 
             List<CommLossEventV3> commLosses = new();
             // Each comm loss duration is paired with the power-on seconds at the same slot before
             // sorting.
-            for (int commLossIndex = 0; commLossIndex < GameDataMetricsValuesMemoryV3.MAX_GAME; commLossIndex++)
+            for (int commLossIndex = 0; commLossIndex < GameDataMetricsValuesMemoryV3.NUM_COMM_LOSS_TIMES; commLossIndex++)
             {
                 commLosses.Add(new CommLossEventV3(metricsDataValues.nTimeCommLoss_Sec[commLossIndex], metricsDataValues.nTotalPowerSecondsAtCommLoss[commLossIndex]));
             }
@@ -391,18 +389,18 @@ public class GameMetrics
             return opResult;
         }
 
-        uint index;
+        uint metricsAddress;
         if (metricsData[0] == 1)
         {
             // This is only to support previous firmware versions.
-            index = GameMetrics.MEMORY_ADDRESS_2_METRICS_STORE;
+            metricsAddress = GameMetrics.MEMORY_ADDRESS_2_METRICS_STORE;
         }
         else
         {
-            index = GameMetrics.MEMORY_ADDRESS_METRICS_STORE;
+            metricsAddress = GameMetrics.MEMORY_ADDRESS_METRICS_STORE;
         }
 
-        opResult = Fram.Read(devicePort, index, 1, out metricsData);
+        opResult = Fram.Read(devicePort, metricsAddress, 1, out metricsData);
 
         if (opResult != OpResult.Ok)
         {
@@ -415,15 +413,15 @@ public class GameMetrics
 
         if (metricsVersion == 1)
         {
-            opResult = Fram.Read(devicePort, index, GameDataMetricsValuesMemoryV1.NUM_BYTES, out metricsData);
+            opResult = Fram.Read(devicePort, metricsAddress, GameDataMetricsValuesMemoryV1.NUM_BYTES, out metricsData);
         }
         else if (metricsVersion == 2)
         {
-            opResult = Fram.Read(devicePort, index, GameDataMetricsValuesMemoryV2.NUM_BYTES, out metricsData);
+            opResult = Fram.Read(devicePort, metricsAddress, GameDataMetricsValuesMemoryV2.NUM_BYTES, out metricsData);
         }
         else if (metricsVersion == 3)
         {
-            opResult = Fram.Read(devicePort, index, GameDataMetricsValuesMemoryV3.NUM_BYTES, out metricsData);
+            opResult = Fram.Read(devicePort, metricsAddress, GameDataMetricsValuesMemoryV3.NUM_BYTES, out metricsData);
         }
         else
         {

@@ -44,48 +44,48 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
 
       // The checksum is a plain sum of every field value, not a CRC. It is held in a long so that
       // adding up to 691 bytes' worth of uint values cannot overflow before truncation.
-      long CalculatedCrc = 0;
+      long calculatedCRC = 0;
       this.nMetricVersion = metricsDataReader.ReadByte();
-      CalculatedCrc += this.nMetricVersion;
+      calculatedCRC += this.nMetricVersion;
       this.nLiveValue = metricsDataReader.ReadUInt16();
-      CalculatedCrc += this.nLiveValue;
+      calculatedCRC += this.nLiveValue;
       this.nTotalPowerSeconds = metricsDataReader.ReadUInt32();
-      CalculatedCrc += this.nTotalPowerSeconds;
+      calculatedCRC += this.nTotalPowerSeconds;
       this.nPowerUpCount = metricsDataReader.ReadUInt32();
-      CalculatedCrc += this.nPowerUpCount;
+      calculatedCRC += this.nPowerUpCount;
       this.nMaximumTemperature = metricsDataReader.ReadInt16();
       // Signed temperatures are added as signed values, so a negative reading lowers the sum.
-      CalculatedCrc += this.nMaximumTemperature;
+      calculatedCRC += this.nMaximumTemperature;
       this.nMinimumTemperature = metricsDataReader.ReadInt16();
-      CalculatedCrc += this.nMinimumTemperature;
+      calculatedCRC += this.nMinimumTemperature;
       this.nKeyTurnCount = metricsDataReader.ReadUInt16();
-      CalculatedCrc += this.nKeyTurnCount;
+      calculatedCRC += this.nKeyTurnCount;
       for (int i = 0; i < HostDataMetricsValuesMemoryV2.NUM_KEYS; i++)
       {
         this.arrKeyPressCount[i] = metricsDataReader.ReadUInt32();
-        CalculatedCrc += this.arrKeyPressCount[i];
+        calculatedCRC += this.arrKeyPressCount[i];
       }
       for (int i = 0; i < HostDataMetricsValuesMemoryV2.NUM_REPORTS; i++)
       {
         this.arrReportsCount[i]= metricsDataReader.ReadUInt16();
-        CalculatedCrc += this.arrReportsCount[i];
+        calculatedCRC += this.arrReportsCount[i];
       }
       for (int i = 0; i < HostDataMetricsValuesMemoryV2.NUM_GAME_ENTRIES; i++)
       {
         this.GameValues[i] = new DataMetricGameValuesMemory(metricsDataReader);
         // Each game field is summed as a whole value, matching how the header fields are summed.
-        CalculatedCrc += this.GameValues[i].Used;
-        CalculatedCrc += this.GameValues[i].nCASHINCount;
-        CalculatedCrc += this.GameValues[i].nCASHOUTCount;
-        CalculatedCrc += this.GameValues[i].Reserved1;
-        CalculatedCrc += this.GameValues[i].Reserved2;
-        CalculatedCrc += this.GameValues[i].nAccountingReportCount;
-        CalculatedCrc += this.GameValues[i].nCommunicationLossCount;
+        calculatedCRC += this.GameValues[i].Used;
+        calculatedCRC += this.GameValues[i].nCASHINCount;
+        calculatedCRC += this.GameValues[i].nCASHOUTCount;
+        calculatedCRC += this.GameValues[i].Reserved1;
+        calculatedCRC += this.GameValues[i].Reserved2;
+        calculatedCRC += this.GameValues[i].nAccountingReportCount;
+        calculatedCRC += this.GameValues[i].nCommunicationLossCount;
       }
 
       // Only the low 32 bits are kept, so the device's sum is taken modulo 2^32. For example, a
       // total of 0x1_0000_0005 compares as 5.
-      this.CalculatedCrc = (uint)CalculatedCrc;
+      this.CalculatedCrc = (uint)calculatedCRC;
       // The stored sum comes after all summed fields and is not part of its own sum.
       this.nAdditionCRC = metricsDataReader.ReadUInt32();
     }
@@ -111,19 +111,18 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
       BinaryReader metricsDataReader = null;
       try
       {
-        MemoryStream mStream = new MemoryStream(metricsData.ToArray());
-        metricsDataReader = new BinaryReader(mStream);
+        metricsDataReader = new BinaryReader(new MemoryStream(metricsData.ToArray()));
 
-        HostDataMetricsValuesMemoryV2 metricsData_ = new HostDataMetricsValuesMemoryV2(metricsDataReader);
+        HostDataMetricsValuesMemoryV2 metricsDataValues = new HostDataMetricsValuesMemoryV2(metricsDataReader);
         // The live marker is checked before the sum, so an unwritten block reports as not
         // initialized rather than as a checksum failure.
-        if (metricsData_.nLiveValue != 0x4321)
+        if (metricsDataValues.nLiveValue != 0x4321)
         {
           errorMessage = "Metrics have not been initialized.";
           return false;
         }
 
-        if (metricsData_.CalculatedCrc != metricsData_.nAdditionCRC)
+        if (metricsDataValues.CalculatedCrc != metricsDataValues.nAdditionCRC)
         {
           errorMessage = "Metrics CRC did not match calculated CRC.";
           return false;
@@ -139,39 +138,39 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
         sb.Append(string.Format("Board Serial Number:    {0}\r\n", (boardSerialNumber != "") ? boardSerialNumber : "N/A"));
         sb.Append(string.Format("Board Revision:         {0}\r\n", (boardRevision != "") ? boardRevision : "N/A"));
         sb.Append(string.Format("Manufacturing Date:     {0}\r\n\r\n", manufacturingDate?.ToString("MMMM d, yyyy") ?? "N/A"));
-        sb.Append(string.Format("Metrics Version:        {0}\r\n", metricsData_.nMetricVersion));
+        sb.Append(string.Format("Metrics Version:        {0}\r\n", metricsDataValues.nMetricVersion));
         // nTotalPowerSeconds holds seconds but is passed to a helper named for milliseconds.
-        sb.Append(string.Format("Total Power On Seconds: {0} ({1})\r\n", metricsData_.nTotalPowerSeconds, Utils.MsToDaysHhMmSs(metricsData_.nTotalPowerSeconds)));
-        sb.Append(string.Format("Power Cycle Count:      {0}\r\n", metricsData_.nPowerUpCount));
-        sb.Append(string.Format("Maximum Temperature:    {0}\r\n", metricsData_.nMaximumTemperature));
-        sb.Append(string.Format("Minimum Temperature:    {0}\r\n", metricsData_.nMinimumTemperature));
-        sb.Append(string.Format("Key Turn Count:         {0}\r\n", metricsData_.nKeyTurnCount));
+        sb.Append(string.Format("Total Power On Seconds: {0} ({1})\r\n", metricsDataValues.nTotalPowerSeconds, Utils.MsToDaysHhMmSs(metricsDataValues.nTotalPowerSeconds)));
+        sb.Append(string.Format("Power Cycle Count:      {0}\r\n", metricsDataValues.nPowerUpCount));
+        sb.Append(string.Format("Maximum Temperature:    {0}\r\n", metricsDataValues.nMaximumTemperature));
+        sb.Append(string.Format("Minimum Temperature:    {0}\r\n", metricsDataValues.nMinimumTemperature));
+        sb.Append(string.Format("Key Turn Count:         {0}\r\n", metricsDataValues.nKeyTurnCount));
 
         sb.Append("\r\nKeypad Button Press Counts:\r\n");
         for (int i = 0; i < HostDataMetricsValuesMemoryV2.NUM_KEYS; i++)
         {
           // KEYPAD_BUTTON_LABELS must have at least NUM_KEYS entries, or an index exception turns
           // into a report error.
-          sb.Append(String.Format("- {0} {1}\r\n", HostMetrics.KEYPAD_BUTTON_LABELS[i], metricsData_.arrKeyPressCount[i]));
+          sb.Append(String.Format("- {0} {1}\r\n", HostMetrics.KEYPAD_BUTTON_LABELS[i], metricsDataValues.arrKeyPressCount[i]));
         }
 
         sb.Append("\r\nReport Counts:\r\n");
         for (int i = 0; i < HostDataMetricsValuesMemoryV2.NUM_REPORTS; i++)
         {
           // REPORT_NAMES must have at least NUM_REPORTS entries.
-          sb.Append(String.Format("- {0} {1}\r\n", HostMetrics.REPORT_NAMES[i], metricsData_.arrReportsCount[i]));
+          sb.Append(String.Format("- {0} {1}\r\n", HostMetrics.REPORT_NAMES[i], metricsDataValues.arrReportsCount[i]));
         }
 
         // Game entry 0 is read and summed but never printed. Entries with Used == 0 are skipped.
         for (int i = 1; i < HostDataMetricsValuesMemoryV2.NUM_GAME_ENTRIES; i++)
         {
-          if (metricsData_.GameValues[i].Used != 0)
+          if (metricsDataValues.GameValues[i].Used != 0)
           {
             sb.Append(String.Format("\r\nGame {0} Info:\r\n", i));
-            sb.Append(String.Format("- Cash in count:        {0}\r\n", metricsData_.GameValues[i].nCASHINCount));
-            sb.Append(String.Format("- Cash out count:       {0}\r\n", metricsData_.GameValues[i].nCASHOUTCount));
-            sb.Append(String.Format("- Accounting reports:   {0}\r\n", metricsData_.GameValues[i].nAccountingReportCount));
-            sb.Append(String.Format("- Comm. loss count:     {0}\r\n", metricsData_.GameValues[i].nCommunicationLossCount));
+            sb.Append(String.Format("- Cash in count:        {0}\r\n", metricsDataValues.GameValues[i].nCASHINCount));
+            sb.Append(String.Format("- Cash out count:       {0}\r\n", metricsDataValues.GameValues[i].nCASHOUTCount));
+            sb.Append(String.Format("- Accounting reports:   {0}\r\n", metricsDataValues.GameValues[i].nAccountingReportCount));
+            sb.Append(String.Format("- Comm. loss count:     {0}\r\n", metricsDataValues.GameValues[i].nCommunicationLossCount));
           }
         }
         metricsReport = sb.ToString();
@@ -252,45 +251,45 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
       this.GameValues = new DataMetricGameValuesMemory[HostDataMetricsValuesMemoryV3.NUM_GAME_ENTRIES];
 
       // Every field is summed, reserved ones included, so the device's sum still covers all bytes.
-      long CalculatedCrc = 0;
+      long calculatedCRC = 0;
       this.nMetricVersion = metricsDataReader.ReadByte();
-      CalculatedCrc += this.nMetricVersion;
+      calculatedCRC += this.nMetricVersion;
       this.nLiveValue = metricsDataReader.ReadUInt16();
-      CalculatedCrc += this.nLiveValue;
+      calculatedCRC += this.nLiveValue;
       this.nTotalPowerSeconds = metricsDataReader.ReadUInt32();
-      CalculatedCrc += this.nTotalPowerSeconds;
+      calculatedCRC += this.nTotalPowerSeconds;
       this.nPowerUpCount = metricsDataReader.ReadUInt32();
-      CalculatedCrc += this.nPowerUpCount;
+      calculatedCRC += this.nPowerUpCount;
       this.nMaximumTemperature = metricsDataReader.ReadInt16();
-      CalculatedCrc += this.nMaximumTemperature;
+      calculatedCRC += this.nMaximumTemperature;
       this.nMinimumTemperature = metricsDataReader.ReadInt16();
-      CalculatedCrc += this.nMinimumTemperature;
+      calculatedCRC += this.nMinimumTemperature;
       this.nKeyTurnCount = metricsDataReader.ReadUInt16();
-      CalculatedCrc += this.nKeyTurnCount;
+      calculatedCRC += this.nKeyTurnCount;
       for (int i = 0; i < HostDataMetricsValuesMemoryV3.NUM_KEYS; i++)
       {
         this.arrKeyPressCount[i] = metricsDataReader.ReadUInt32();
-        CalculatedCrc += this.arrKeyPressCount[i];
+        calculatedCRC += this.arrKeyPressCount[i];
       }
       for (int i = 0; i < HostDataMetricsValuesMemoryV3.NUM_REPORTS; i++)
       {
         this.arrReportsCount[i]= metricsDataReader.ReadUInt16();
-        CalculatedCrc += this.arrReportsCount[i];
+        calculatedCRC += this.arrReportsCount[i];
       }
       for (int i = 0; i < HostDataMetricsValuesMemoryV3.NUM_GAME_ENTRIES; i++)
       {
         this.GameValues[i] = new DataMetricGameValuesMemory(metricsDataReader);
-        CalculatedCrc += this.GameValues[i].Used;
-        CalculatedCrc += this.GameValues[i].Reserved1;
-        CalculatedCrc += this.GameValues[i].Reserved2;
-        CalculatedCrc += this.GameValues[i].Reserved3;
-        CalculatedCrc += this.GameValues[i].Reserved4;
-        CalculatedCrc += this.GameValues[i].nAccountingReportCount;
-        CalculatedCrc += this.GameValues[i].nCommunicationLossCount;
+        calculatedCRC += this.GameValues[i].Used;
+        calculatedCRC += this.GameValues[i].Reserved1;
+        calculatedCRC += this.GameValues[i].Reserved2;
+        calculatedCRC += this.GameValues[i].Reserved3;
+        calculatedCRC += this.GameValues[i].Reserved4;
+        calculatedCRC += this.GameValues[i].nAccountingReportCount;
+        calculatedCRC += this.GameValues[i].nCommunicationLossCount;
       }
 
       // The sum is truncated to 32 bits, as in V2.
-      this.CalculatedCrc = (uint)CalculatedCrc;
+      this.CalculatedCrc = (uint)calculatedCRC;
       this.nAdditionCRC = metricsDataReader.ReadUInt32();
     }
 
@@ -309,17 +308,16 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
       BinaryReader metricsDataReader = null;
       try
       {
-        MemoryStream mStream = new MemoryStream(metricsData.ToArray());
-        metricsDataReader = new BinaryReader(mStream);
+        metricsDataReader = new BinaryReader(new MemoryStream(metricsData.ToArray()));
 
-        HostDataMetricsValuesMemoryV3 metricsData_ = new HostDataMetricsValuesMemoryV3(metricsDataReader);
-        if (metricsData_.nLiveValue != 0x4321)
+        HostDataMetricsValuesMemoryV3 metricsDataValues = new HostDataMetricsValuesMemoryV3(metricsDataReader);
+        if (metricsDataValues.nLiveValue != 0x4321)
         {
           errorMessage = "Metrics have not been initialized.";
           return false;
         }
 
-        if (metricsData_.CalculatedCrc != metricsData_.nAdditionCRC)
+        if (metricsDataValues.CalculatedCrc != metricsDataValues.nAdditionCRC)
         {
           errorMessage = "Metrics CRC did not match calculated CRC.";
           return false;
@@ -333,34 +331,34 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
         sb.Append(string.Format("Board Serial Number:    {0}\r\n", (boardSerialNumber != "") ? boardSerialNumber : "N/A"));
         sb.Append(string.Format("Board Revision:         {0}\r\n", (boardRevision != "") ? boardRevision : "N/A"));
         sb.Append(string.Format("Manufacturing Date:     {0}\r\n\r\n", manufacturingDate?.ToString("MMMM d, yyyy") ?? "N/A"));
-        sb.Append(string.Format("Metrics Version:        {0}\r\n", metricsData_.nMetricVersion));
-        sb.Append(string.Format("Total Power On Seconds: {0} ({1})\r\n", metricsData_.nTotalPowerSeconds, Utils.MsToDaysHhMmSs(metricsData_.nTotalPowerSeconds)));
-        sb.Append(string.Format("Power Cycle Count:      {0}\r\n", metricsData_.nPowerUpCount));
-        sb.Append(string.Format("Maximum Temperature:    {0}\r\n", metricsData_.nMaximumTemperature));
-        sb.Append(string.Format("Minimum Temperature:    {0}\r\n", metricsData_.nMinimumTemperature));
-        sb.Append(string.Format("Key Turn Count:         {0}\r\n", metricsData_.nKeyTurnCount));
+        sb.Append(string.Format("Metrics Version:        {0}\r\n", metricsDataValues.nMetricVersion));
+        sb.Append(string.Format("Total Power On Seconds: {0} ({1})\r\n", metricsDataValues.nTotalPowerSeconds, Utils.MsToDaysHhMmSs(metricsDataValues.nTotalPowerSeconds)));
+        sb.Append(string.Format("Power Cycle Count:      {0}\r\n", metricsDataValues.nPowerUpCount));
+        sb.Append(string.Format("Maximum Temperature:    {0}\r\n", metricsDataValues.nMaximumTemperature));
+        sb.Append(string.Format("Minimum Temperature:    {0}\r\n", metricsDataValues.nMinimumTemperature));
+        sb.Append(string.Format("Key Turn Count:         {0}\r\n", metricsDataValues.nKeyTurnCount));
 
         sb.Append("\r\nKeypad Button Press Counts:\r\n");
         for (int i = 0; i < HostDataMetricsValuesMemoryV3.NUM_KEYS; i++)
         {
-          sb.Append(string.Format("- {0} {1}\r\n", HostMetrics.KEYPAD_BUTTON_LABELS[i], metricsData_.arrKeyPressCount[i]));
+          sb.Append(string.Format("- {0} {1}\r\n", HostMetrics.KEYPAD_BUTTON_LABELS[i], metricsDataValues.arrKeyPressCount[i]));
         }
 
         sb.Append("\r\nReport Counts:\r\n");
         for (int i = 0; i < HostDataMetricsValuesMemoryV3.NUM_REPORTS; i++)
         {
-          sb.Append(string.Format("- {0} {1}\r\n", HostMetrics.REPORT_NAMES[i], metricsData_.arrReportsCount[i]));
+          sb.Append(string.Format("- {0} {1}\r\n", HostMetrics.REPORT_NAMES[i], metricsDataValues.arrReportsCount[i]));
         }
 
         // Only accounting and comm-loss counts are printed, because the other game fields in this
         // layout are reserved.
         for (int i = 1; i < HostDataMetricsValuesMemoryV3.NUM_GAME_ENTRIES; i++)
         {
-          if (metricsData_.GameValues[i].Used != 0)
+          if (metricsDataValues.GameValues[i].Used != 0)
           {
             sb.Append(string.Format("\r\nGame {0} Info:\r\n", i));
-            sb.Append(string.Format("- Accounting reports:   {0}\r\n", metricsData_.GameValues[i].nAccountingReportCount));
-            sb.Append(string.Format("- Comm. loss count:     {0}\r\n", metricsData_.GameValues[i].nCommunicationLossCount));
+            sb.Append(string.Format("- Accounting reports:   {0}\r\n", metricsDataValues.GameValues[i].nAccountingReportCount));
+            sb.Append(string.Format("- Comm. loss count:     {0}\r\n", metricsDataValues.GameValues[i].nCommunicationLossCount));
           }
         }
         metricsReport = sb.ToString();
