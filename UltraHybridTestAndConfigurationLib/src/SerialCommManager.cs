@@ -243,7 +243,7 @@ public static class SerialCommManager
         {
             // The buffer holds one header plus the largest payload the code expects; a declared
             // size beyond that makes Read throw and the call return null.
-            var data      = new byte[1024 + 15]; // data size + header received in one Read() call
+            var data      = new byte[FirmwareMessage.MSG_MAX_DATA_LENGTH + FirmwareMessage.HEADER_SIZE]; // data size + header received in one Read() call
             var index     = 0;
             var bytesRead = 0;
             var remaining = FirmwareMessage.HEADER_SIZE;

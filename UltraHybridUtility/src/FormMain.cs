@@ -32,7 +32,7 @@ public partial class FormMain : Form
         Font = ApplicationConfiguration.DefaultFont;
         InitializeComponent();
 
-        this.Text = "Ultra Hybrid Utility V1.0G";
+        this.Text = $"{Constants.ApplicationName} V{Constants.Version}";
 
         spinnerCoinIn[0] = spinnerCoinInGame1;
         spinnerCoinIn[1] = spinnerCoinInGame2;
@@ -49,17 +49,17 @@ public partial class FormMain : Form
 
     private void FormMain_Load(object sender, EventArgs e)
     {
-        txtHostLocLine1.MaxLength = 20;
-        txtHostLocLine2.MaxLength = 20;
+        txtHostLocLine1.MaxLength = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.LOCATION_LINE_MAX_LEN;
+        txtHostLocLine2.MaxLength = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.LOCATION_LINE_MAX_LEN;
 
-        spinnerCashoutLimit.Minimum = 0;
-        spinnerCashoutLimit.Maximum = 999999;
-        spinnerCashoutLimit.Value = 5;
+        spinnerCashoutLimit.Minimum = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.MAX_CASHOUT_DOLLARS_MIN;
+        spinnerCashoutLimit.Maximum = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.MAX_CASHOUT_DOLLARS_MAX;
+        spinnerCashoutLimit.Value = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.MAX_CASHOUT_DOLLARS_DEFAULT;
 
         for (int i = 0; i < NUM_GAMES; i++)
         {
-            spinnerCoinIn[i].Maximum = 1000000;
-            spinnerCoinOut[i].Maximum = 1000000;
+            spinnerCoinIn[i].Maximum = UltraHybridTestAndConfigurationLib.BoardConfig.GameCustomerData.MAX_CREDIT_VALUE;
+            spinnerCoinOut[i].Maximum = UltraHybridTestAndConfigurationLib.BoardConfig.GameCustomerData.MAX_CREDIT_VALUE;
         }
 
         // This overrides the designer's Checked = true. Setting it here may raise CheckedChanged,
@@ -371,7 +371,7 @@ public partial class FormMain : Form
             btnHostWriteDateAndTime.Enabled = false;
             btnHostReadDateAndTime.Enabled = false;
 
-            spinnerCashoutLimit.Value = 5;
+            spinnerCashoutLimit.Value = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.MAX_CASHOUT_DOLLARS_DEFAULT;
             spinnerCashoutLimit.Enabled = false;
             btnWriteCashoutLimit.Enabled = false;
             btnReadCashoutLimit.Enabled = false;
@@ -473,7 +473,7 @@ public partial class FormMain : Form
         }
         else
         {
-            spinnerCashoutLimit.Value = 5;
+            spinnerCashoutLimit.Value = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.MAX_CASHOUT_DOLLARS_DEFAULT;
             result = false;
         }
 
@@ -647,8 +647,8 @@ public partial class FormMain : Form
             // range, or assigning Value throws.
             for (int i = 0; i < NUM_GAMES; i++)
             {
-                spinnerCoinIn[i].Value = (decimal)cin[i];
-                spinnerCoinOut[i].Value = (decimal)cout[i];
+                spinnerCoinIn[i].Value = cin[i];
+                spinnerCoinOut[i].Value = cout[i];
             }
             result = true;
         }

@@ -26,7 +26,7 @@ namespace UltraHybridUtility
 
             // Four required digits limit entry to 0 through 9999. 0000 still passes the mask and
             // is refused by the range check.
-            txtNetworkId.Mask = new string('0', 4);
+            txtNetworkId.Mask = new string('0', CommonCustomerData.PAN_ID_MAX_DIGITS);
         }
 
         #endregion

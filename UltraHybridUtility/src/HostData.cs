@@ -20,9 +20,9 @@ namespace UltraHybridUtility
         {
             _locationLine1 = "";
             _locationLine2 = "";
-            // 5 matches Clear, so a fresh value and a cleared one compare equal in HasChanges.
-            // Change both together.
-            _maxCashout = 5;
+            // The same default as Clear, so a fresh value and a cleared one compare equal in
+            // HasChanges.
+            _maxCashout = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.MAX_CASHOUT_DOLLARS_DEFAULT;
         }
 
         #endregion
@@ -52,7 +52,7 @@ namespace UltraHybridUtility
         {
             LocationLine1 = "";
             LocationLine2 = "";
-            MaxCashout = 5;
+            MaxCashout = UltraHybridTestAndConfigurationLib.BoardConfig.HostCustomerData.MAX_CASHOUT_DOLLARS_DEFAULT;
         }
 
         public bool HasChanges(HostData lastSave)

@@ -96,7 +96,7 @@ namespace UltraHybridTestAndConfigurationLib.BoardConfig
             {
                 // Flash must be erased before rewriting; if the later write fails the sector is
                 // left erased.
-                retVal = ExternalFlash.Erase(devicePort, 0, 4);
+                retVal = ExternalFlash.Erase(devicePort, 0, ExternalFlash.EXERNAL_FLASH_MIN_ERASE_BLOCK_SIZE_K);
             }
 
             // Fill in data to write
@@ -187,7 +187,7 @@ namespace UltraHybridTestAndConfigurationLib.BoardConfig
             // Erase the sector
             if (retVal == OpResult.Ok)
             {
-                retVal = ExternalFlash.Erase(devicePort, 0, 4);
+                retVal = ExternalFlash.Erase(devicePort, 0, ExternalFlash.EXERNAL_FLASH_MIN_ERASE_BLOCK_SIZE_K);
             }
 
             if (retVal == OpResult.Ok)

@@ -210,7 +210,7 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
                 GameDataMetricsValuesMemoryV1 metricsValues = new GameDataMetricsValuesMemoryV1( metricsDataReader );
 
                 // Verify data version & check CRC
-                if ( metricsValues.nLiveValue != 0x4321 )
+                if ( metricsValues.nLiveValue != GameMetrics.METRICS_VALID_VALUE )
                 {
                     errorMessage = "Metrics have not been initialized.";
                     // The finally block still runs on this early return and closes the reader.

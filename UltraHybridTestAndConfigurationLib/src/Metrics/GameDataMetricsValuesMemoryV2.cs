@@ -217,7 +217,7 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
                 GameDataMetricsValuesMemoryV2 metricsValues = new GameDataMetricsValuesMemoryV2(metricsDataReader);
 
                 // Verify data version & check CRC
-                if (metricsValues.nLiveValue != 0x4321)
+                if (metricsValues.nLiveValue != GameMetrics.METRICS_VALID_VALUE)
                 {
                     errorMessage = "Metrics have not been initialized.";
                     // The reader is still closed by the finally block.

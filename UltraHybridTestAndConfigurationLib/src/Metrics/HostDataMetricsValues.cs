@@ -116,7 +116,7 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
         HostDataMetricsValuesMemoryV2 metricsDataValues = new HostDataMetricsValuesMemoryV2(metricsDataReader);
         // The live marker is checked before the sum, so an unwritten block reports as not
         // initialized rather than as a checksum failure.
-        if (metricsDataValues.nLiveValue != 0x4321)
+        if (metricsDataValues.nLiveValue != HostMetrics.METRICS_VALID_VALUE)
         {
           errorMessage = "Metrics have not been initialized.";
           return false;
@@ -311,7 +311,7 @@ namespace UltraHybridTestAndConfigurationLib.Metrics
         metricsDataReader = new BinaryReader(new MemoryStream(metricsData.ToArray()));
 
         HostDataMetricsValuesMemoryV3 metricsDataValues = new HostDataMetricsValuesMemoryV3(metricsDataReader);
-        if (metricsDataValues.nLiveValue != 0x4321)
+        if (metricsDataValues.nLiveValue != HostMetrics.METRICS_VALID_VALUE)
         {
           errorMessage = "Metrics have not been initialized.";
           return false;

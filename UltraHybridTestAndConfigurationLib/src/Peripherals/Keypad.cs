@@ -35,7 +35,7 @@ public class KeyPad
     /// <returns>false if unable to read key counts</returns>
     public static OpResult GetKeyPressedCounts(DevicePort devicePort, out byte[] keyPressedCounts)
     {
-        keyPressedCounts = new byte[16];
+        keyPressedCounts = new byte[NUM_KEYPAD_KEYS];
         var msg = new FirmwareMessage(MsgId.MSG_ID_KEYPAD_REQUEST);
         var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_KEYPAD_RESPONSE);
         if (rsp != null)
@@ -45,7 +45,7 @@ public class KeyPad
             if (rsp.DataSize == NUM_KEYPAD_KEYS)
             {
                 // Each count is one byte, so per-key counts are limited to 0..255 as reported.
-                Array.Copy(rsp.Data.ToArray(), keyPressedCounts, 16);
+                Array.Copy(rsp.Data.ToArray(), keyPressedCounts, NUM_KEYPAD_KEYS);
                 return OpResult.Ok;
             }
             return OpResult.Failed;

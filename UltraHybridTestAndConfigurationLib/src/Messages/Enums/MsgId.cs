@@ -7,7 +7,7 @@ namespace UltraHybridTestAndConfigurationLib.Messages.Enums
     /// </summary>
     public static MsgId MsgIdFromByte(byte b)
     {
-      if (b < 0x41)
+      if (b < (byte)MsgId.MSG_ID_INVALID)
       {
         return (MsgId)b;
       }

@@ -7,7 +7,7 @@ namespace UltraHybridTestAndConfigurationLib.Messages.Enums
     /// </summary>
     public static MsgPort MsgPortFromByte(byte b)
     {
-      if (b < 0x06)
+      if (b < (byte)MsgPort.MSG_PORT_INVALID)
       {
         return (MsgPort)b;
       }

@@ -7,7 +7,7 @@ namespace UltraHybridTestAndConfigurationLib.Messages.Enums
     /// </summary>
     public static MsgSource MsgSourceFromByte(byte b)
     {
-      if (b < 0x04)
+      if (b < (byte)MsgSource.MSG_SOURCE_INVALID)
       {
         return (MsgSource)b;
       }
