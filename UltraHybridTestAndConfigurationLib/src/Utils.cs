@@ -96,8 +96,7 @@ public static class Utils
     public static string BytesToString(byte[] data)
     {
         // strip out padded data and just give us what they sent us, assuming ASCII encoding
-        var str = Encoding.ASCII.GetString(data).Replace("\0", "");
-        return str;
+        return Encoding.ASCII.GetString(data).Replace("\0", "");
     }
 
     public static string MsToHhMmSsMs(uint ms)

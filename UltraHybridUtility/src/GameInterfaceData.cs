@@ -54,9 +54,7 @@ namespace UltraHybridUtility
             bool gameCoinInChanged = GameCoinIn.SequenceEqual(lastSave.GameCoinIn) == false;
             bool gameCoinOutChanged = GameCoinOut.SequenceEqual(lastSave.GameCoinOut) == false;
 
-            bool dataChanged = gameCoinInChanged || gameCoinOutChanged;
-
-            return dataChanged;
+            return gameCoinInChanged || gameCoinOutChanged;
         }
 
         #endregion

@@ -62,9 +62,7 @@ namespace UltraHybridUtility
             bool LocationLine2Changed = LocationLine2 != lastSave.LocationLine2;
             bool MaxCashoutChanged = MaxCashout != lastSave.MaxCashout;
 
-            bool dataChanged = LocationLine1Changed || LocationLine2Changed || MaxCashoutChanged;
-
-            return dataChanged;
+            return LocationLine1Changed || LocationLine2Changed || MaxCashoutChanged;
         }
 
         #endregion

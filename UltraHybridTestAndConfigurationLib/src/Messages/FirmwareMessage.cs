@@ -190,9 +190,7 @@ namespace UltraHybridTestAndConfigurationLib.Messages
 
       List<byte> data = new List<byte>(new ArraySegment<byte>(buff, byteOffset, (int)msgDataLen));
 
-      FirmwareMessage fwMsg = new FirmwareMessage(msgId, msgSource, msgPort, msgArg1, msgArg2, data);
-
-      return fwMsg;
+      return new FirmwareMessage(msgId, msgSource, msgPort, msgArg1, msgArg2, data);
     }
   }
 }

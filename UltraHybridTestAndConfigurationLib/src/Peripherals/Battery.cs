@@ -11,9 +11,8 @@ public static class Battery
         var rsp = SerialCommManager.SendMessageAndGetResponse(msg, devicePort.PortName, MsgId.MSG_ID_BATTERY_RESPONSE);
         if (rsp != null)
         {
-            uint mvolts = rsp.Arg1;
             // The board reports millivolts in Arg1; 3300 gives 3.3 V.
-            voltage = mvolts / 1000.0f;
+            voltage = rsp.Arg1 / 1000.0f;
             return OpResult.Ok;
         }
         voltage = 0;

@@ -12,8 +12,7 @@ public static class KeySwitch
         if (rsp != null)
         {
             // Only the value 1 counts as on; any other status reads as off.
-            uint statusOnOff = rsp.Arg1;
-            isOn = (statusOnOff == 1);
+            isOn = (rsp.Arg1 == 1);
             onCount = rsp.Arg2;
             return OpResult.Ok;
         }
