@@ -11,7 +11,7 @@ using UltraHybridUtility;
 
 namespace UltraHybrid.Tests;
 
-/// <summary>The Host and Game Interface tab jobs, through the library calls their handlers make.</summary>
+/// <summary>The Host and Game Interface tabs' reads and writes, through the library calls their handlers make.</summary>
 public class BoardConfigTests(Boards boards) : BoardTestsBase(boards)
 {
     [Fact]

@@ -6,7 +6,7 @@ using UltraHybridTestAndConfigurationLib.Peripherals;
 
 namespace UltraHybrid.Tests;
 
-/// <summary>The library's jobs for its other callers, on board stand-ins.</summary>
+/// <summary>What the library does for its other callers, on board stand-ins.</summary>
 public class PeripheralTests(Boards boards) : BoardTestsBase(boards)
 {
     [Fact]
