@@ -66,7 +66,7 @@ public partial class FormMain : Form
         // but visibility and height are still applied explicitly so they are correct either way.
         chkShowExpGames.Checked = false;
         grpExpansionGames.Visible = chkShowExpGames.Checked;
-        UpdateSensePerPulseSectionHeight();
+        UpdateCentsPerPulseSectionHeight();
 
         // Both tabs start with no device. This disables their controls and records the defaults as
         // the saved baseline.
@@ -498,7 +498,7 @@ public partial class FormMain : Form
     private void chkShowExpGames_CheckedChanged(object sender, EventArgs e)
     {
         grpExpansionGames.Visible = chkShowExpGames.Checked;
-        UpdateSensePerPulseSectionHeight();
+        UpdateCentsPerPulseSectionHeight();
     }
 
     private void btnGameConnect_Click(object sender, EventArgs e)
@@ -690,7 +690,7 @@ public partial class FormMain : Form
     /// The group is shrunk when the expansion games are hidden, so no blank space is left under the
     /// checkbox.
     /// </summary>
-    private void UpdateSensePerPulseSectionHeight()
+    private void UpdateCentsPerPulseSectionHeight()
     {
         grpGameCoinConfig.Height = grpExpansionGames.Visible ?
             GRP_GAME_COIN_CONFIG_FULL_HEIGHT : GRP_GAME_COIN_CONFIG_COLLAPSED_HEIGHT;
